@@ -1,0 +1,27 @@
+/// <summary>
+/// Shows a newly made highest item level
+/// </summary>
+public class UnLockNewMergeView : ViewBase
+{
+    protected override void InitView()
+    {
+        base.InitView();
+        AddCloseButton();
+    }
+
+    /// <summary>
+    /// Runs the level-up that waited for this screen to close
+    /// </summary>
+    public override void OnClose()
+    {
+        base.OnClose();
+        var mainView = SingletonSelf<ViewManager>.GetSingleton().GetView<MainView>("MainView");
+        mainView.openLevelUpViewEvent?.Invoke(SingletonSelf<PlayerInfo>.GetSingleton().Level);
+        mainView.openLevelUpViewEvent = null;
+    }
+
+    public override string GetViewName()
+    {
+        return "UnLockNewMergeView";
+    }
+}
