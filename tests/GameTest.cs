@@ -87,6 +87,13 @@ public abstract class GameTest : IDisposable
         return output.ToString();
     }
 
+    protected static string SavedGrid => PlayerPrefs.GetString(PlayerPrefsTool.Player_Cell_Info);
+
+    /// <summary>
+    /// The clip the game played last
+    /// </summary>
+    protected static string Sound => PlaySoundManager.Instance.GetComponent<AudioSource>().clip.name;
+
     protected static CellItem Cell(int index)
     {
         return Main.listCellItem[index];
