@@ -2189,15 +2189,15 @@ public class MainView : ViewBase
     /// </summary>
     public void OnDoubleFiveEarningTweenEnd()
     {
-        groupTweenDoubleSpeedDragon.SetActive(false);
+        groupTweenFiveEarningItem.SetActive(false);
     }
 
     /// <summary>
-    /// 监听双倍动画结束
+    /// 关闭五倍收益动画
     /// </summary>
     public void CloseFiveEarningTween()
     {
-        groupTweenDoubleSpeed.SetActive(false);
+        groupTweenFiveEarning.SetActive(false);
     }
 
     #region 打开双倍时间动画
@@ -2218,19 +2218,19 @@ public class MainView : ViewBase
     }
 
     /// <summary>
-    /// 监听双倍动画结束
+    /// 监听金色巨龙蛋动画结束
     /// </summary>
     public void OnGoldenDragonTweenEnd()
     {
-        groupTweenDoubleSpeedDragon.SetActive(false);
+        groupTweenGoldenDragonEggItem.SetActive(false);
     }
 
     /// <summary>
-    /// 监听双倍动画结束
+    /// 关闭金色巨龙蛋动画
     /// </summary>
     public void CloseGoldenDragonTween()
     {
-        groupTweenDoubleSpeed.SetActive(false);
+        groupTweenGoldenDragonEgg.SetActive(false);
     }
     #endregion
 
