@@ -15,11 +15,18 @@ public abstract class GameTest : IDisposable
 {
     private readonly string prefsPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
     private readonly StringWriter output = new StringWriter();
+    private readonly TextWriter error = Console.Error;
     private Commands commands;
+
+    /// <summary>
+    /// What the game logged (sounds, analytics events)
+    /// </summary>
+    protected readonly StringWriter log = new StringWriter();
 
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefsPath);
+        Console.SetError(log);
     }
 
     protected static PlayerInfo Player => SingletonSelf<PlayerInfo>.GetSingleton();
@@ -125,6 +132,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Console.SetError(error);
         EngineLoop.Reset();
         File.Delete(prefsPath);
     }
