@@ -113,7 +113,7 @@ namespace UnityEngine
                 messages[key] = method;
             }
 
-            method?.Invoke(behaviour, null);
+            method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
 
         /// <summary>
