@@ -50,15 +50,18 @@ public class ScreenTests : GameTest
         Assert.Equal(15, Main.listCellItem.Count(cell => !cell.IsLock));
     }
 
-    [Fact]
-    public void GoldStaysOffTheLabelWhileTheShopIsOpenAndComesBackOnClose()
+    [Theory]
+    [InlineData("GroupBottom/BtnShop", "ShopView")]
+    [InlineData("GroupBottom/BtnTask", "QuestsView")]
+    public void GoldStaysOffTheLabelWhileTheShopOrQuestsAreOpenAndComesBackOnClose(string button, string view)
     {
+        PlayerPrefs.SetInt(PlayerPrefsTool.Player_Level, 4);
         StartReturning();
-        Run("click MainView/GroupBottom/BtnShop");
+        Run("click MainView/" + button);
         Player.Gold = 700;
         Assert.Contains("lblGoldValue: 500", Run("wait 1", "show"));
 
-        Run("click ShopView/btnClose");
+        Run($"click {view}/btnClose");
         Assert.Contains("lblGoldValue: 700", Run("show"));
         Player.Gold = 800;
         Assert.Contains("lblGoldValue: 800", Run("wait 1", "show"));
