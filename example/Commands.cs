@@ -73,8 +73,8 @@ public class Commands
 
     /// <summary>
     /// The object at a path from the UI root, or for "cell:N" the item in cell N (the cell when it is
-    /// empty). As the engine
-    /// stand-in does, a path the missing prefab would hold is made as a blank placeholder.
+    /// empty). As the engine stand-in does, a path the missing prefab would hold is made as a blank
+    /// placeholder.
     /// </summary>
     private static GameObject Locate(string path)
     {
@@ -95,7 +95,7 @@ public class Commands
         var culture = CultureInfo.InvariantCulture;
         if (word.StartsWith("cell:"))
         {
-            return Locate(word).GetComponent<MergeItem>();
+            return Locate(word).GetComponentInParent<MergeItem>() ?? throw new ArgumentException(word + " is empty");
         }
 
         if (bool.TryParse(word, out var flag))
