@@ -20,6 +20,8 @@ public class FunctionUnLockView : ViewBase
         base.OnOpen();
         function = (Function) viewArgs[0];
         lblFunction.text = function.ToString();
+        // Shown now, so no screen holds it any more
+        SingletonSelf<ViewManager>.GetSingleton().GetView<MainView>("MainView").ShowFunctionUnLockTweenEvent = null;
     }
 
     /// <summary>

@@ -9,6 +9,15 @@ public class LevelUpView : ViewBase
         AddCloseButton();
     }
 
+    /// <summary>
+    /// Opens the function-unlock popup that waited for this screen to close
+    /// </summary>
+    public override void OnClose()
+    {
+        base.OnClose();
+        SingletonSelf<ViewManager>.GetSingleton().GetView<MainView>("MainView").ShowFunctionUnLockTweenEvent?.Invoke();
+    }
+
     public override string GetViewName()
     {
         return "LevelUpView";

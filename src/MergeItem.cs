@@ -141,13 +141,15 @@ public class MergeItem : MonoBehaviour
         newItem.transform.localPosition = Vector3.zero;
         newItem.transform.localScale = Vector3.one;
         newItem.RefreshItem(data, false, false, false);
-        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnItemMerge, newItem);
         var player = SingletonSelf<PlayerInfo>.GetSingleton();
         if (data.Data.level > player.UnLockMaxItemLevel)
         {
             player.UnLockMaxItemLevel = data.Data.level;
             SingletonSelf<ViewManager>.GetSingleton().OpenView<UnLockNewMergeView>("UnLockNewMergeView");
         }
+
+        // Raised once the new-item screen shows, so that a level-up from the merge's exp waits for it
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnItemMerge, newItem);
     }
 
     #endregion

@@ -89,11 +89,13 @@ public class PlayerInfo
             }
 
             PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_NowLevelExp, exp);
-            EventDispatcher.Instance.InvokeTrigger(EventNameList.OnExpChange, (double) exp);
             foreach (var level in levels)
             {
                 EventDispatcher.Instance.InvokeTrigger(EventNameList.OnPlayerLevelUp, level);
             }
+
+            // After the level-ups, whose handler empties the exp bar, so that it shows the carried exp
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.OnExpChange, (double) exp);
         }
     }
 

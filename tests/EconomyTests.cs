@@ -141,43 +141,41 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void ReachingMaxLevelExpLevelsUpAndPaysTheLevelRewards()
+    public void ReachingMaxLevelExpLevelsUpCarriesTheRestAndPaysTheLevelRewards()
     {
+        PlayerPrefs.SetInt(PlayerPrefsTool.Player_UnLockMaxItemLevel, 2);
         StartReturning();
-        Player.NowLevelExp = 3;
+        Player.NowLevelExp = 4;
         Put(0, 1);
         Put(1, 1);
         var shown = Run("drag cell:0 cell:1", "wait 1", "show");
 
         Assert.Equal(2, Player.Level);
-        Assert.Equal(0, Player.NowLevelExp);
+        Assert.Equal(1, Player.NowLevelExp);
         Assert.Contains("lblLevelValue: 2", shown);
-        Assert.Equal(0f, Find<UISprite>("MainView/GroupPlayerInfo/sliderExp/picSliderFg").fillAmount);
+        Assert.Equal(0.1f, Find<UISprite>("MainView/GroupPlayerInfo/sliderExp/picSliderFg").fillAmount, 3);
         Assert.True(IsShown("LevelUpView"));
         Assert.Equal(900, Player.Gold);
         Assert.Equal(12, Player.Diamonds);
     }
 
     [Fact]
-    public void ALevelUpWaitsWhileTheNewItemScreenIsOpen()
+    public void ALevelUpAndItsUnlockWaitForTheNewItemScreenOfTheSameMergeAndShowOnce()
     {
         StartReturning();
+        Player.NowLevelExp = 3;
         Put(0, 1);
         Put(1, 1);
-        Put(2, 1);
-        Put(3, 1);
-        Run("drag cell:0 cell:1");
-        Player.NowLevelExp = 3;
-        Run("drag cell:2 cell:3");
 
+        Assert.Equal("open: MainView UnLockNewMergeView", Run("drag cell:0 cell:1", "show").Split('\n')[0]);
         Assert.Equal(2, Player.Level);
-        Assert.Null(SingletonSelf<ViewManager>.GetSingleton().GetView<LevelUpView>("LevelUpView"));
         Assert.Equal(500, Player.Gold);
 
-        Run("click UnLockNewMergeView/btnClose");
+        Assert.Contains("FunctionUnLockView/lblFunction: Boosts", Run("click UnLockNewMergeView/btnClose", "show"));
         Assert.True(IsShown("LevelUpView"));
         Assert.Equal(900, Player.Gold);
-        Assert.Null(Main.openLevelUpViewEvent);
+        Run("click FunctionUnLockView/btnClose", "click LevelUpView/btnClose");
+        Assert.False(IsShown("FunctionUnLockView"));
     }
 
     [Fact]

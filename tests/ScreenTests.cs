@@ -87,7 +87,7 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
-    public void NoFunctionUnlockScreenWhileTheLevelUpScreenIsShown()
+    public void AFunctionUnlockWaitsWhileTheLevelUpScreenIsShownAndOpensWhenItCloses()
     {
         PlayerPrefs.SetInt(PlayerPrefsTool.Player_Level, 2);
         StartReturning();
@@ -98,7 +98,7 @@ public class ScreenTests : GameTest
         Assert.Equal(4, Player.Level);
         Assert.True(IsShown("LevelUpView"));
         Assert.False(IsShown("FunctionUnLockView"));
-        Assert.NotNull(Main.ShowFunctionUnLockTweenEvent);
+        Assert.Contains("FunctionUnLockView/lblFunction: Quests", Run("click LevelUpView/btnClose", "show"));
     }
 
     [Fact]
