@@ -159,10 +159,15 @@ public class GameManager : MonoBehaviour
 
     #region 场景
 
+    /// <summary>
+    /// Leaving a scene counts as leaving the game at that moment, so the offline earnings that the next
+    /// open pays start from it
+    /// </summary>
     public void GoToScene(int sceneID)
     {
         PlayerPrefsTool.SceneID = sceneID;
         PlayerPrefsTool.SaveData(PlayerPrefsTool.Leave_Scene_Time, GetTimeForScend().ToString());
+        PlayerPrefsTool.SaveData(PlayerPrefsTool.Application_Quit_Time, GetTimeForScend().ToString());
     }
 
     /// <summary>
@@ -197,7 +202,8 @@ public class GameManager : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Counts the label up from one amount to the other
+    /// Counts the label up from one amount to the other when gold is added; a spend shows the new amount
+    /// at once
     /// </summary>
     public void OnGoldLabelAni(UILabel label, double from, double to, double add)
     {
@@ -206,7 +212,7 @@ public class GameManager : MonoBehaviour
             StopCoroutine(goldLabelAni);
         }
 
-        goldLabelAni = StartCoroutine(YieldGoldLabelAni(label, from, to));
+        goldLabelAni = StartCoroutine(YieldGoldLabelAni(label, add > 0 ? from : to, to));
     }
 
     private IEnumerator YieldGoldLabelAni(UILabel label, double from, double to)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Constant;
 using UnityEngine;
 
 /// <summary>
@@ -24,6 +25,19 @@ public class GuideView : MonoBehaviour
 
         lblGuide = transform.Find("lblGuide").GetComponent<UILabel>();
         gameObject.SetActive(false);
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.OnItemMerge, OnItemMerge);
+    }
+
+    /// <summary>
+    /// Step 3 is the merge of the two bought items; step 4, sending the new item to the runway, follows
+    /// </summary>
+    private void OnItemMerge(object value)
+    {
+        if (NowGuideID == 3)
+        {
+            CloseGuide(3);
+            StartGuide(4);
+        }
     }
 
     public void StartGuide(int id)

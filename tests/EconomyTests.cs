@@ -24,7 +24,10 @@ public class EconomyTests : GameTest
         Assert.Equal(400, Player.Gold);
         Assert.Equal(1, Main.GetAllMergeItemList().Single().mergeItemData.Data.id);
         Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefsTool.Shop_BuyCount + 1));
-        Assert.Contains("BtnQuickBuy/lblMoney: 110", Run("show"));
+        var shown = Run("wait 0.125", "show");
+        Assert.Contains("BtnQuickBuy/lblMoney: 110", shown);
+        // a spend is shown at once, with no count from the old amount
+        Assert.Contains("lblGoldValue: 400", shown);
         Assert.Equal("buy_Dragon", Sound);
     }
 
@@ -394,6 +397,19 @@ public class EconomyTests : GameTest
         PlayerPrefs.SetString(PlayerPrefsTool.Application_Quit_Time, "");
         Start();
         Assert.Equal(1500, Player.Gold);
+    }
+
+    [Fact]
+    public void ASceneSwitchCountsAsLeavingSoAnAbsenceIsPaidOnce()
+    {
+        PlayerPrefs.SetInt(PlayerPrefsTool.Player_Level, GameConfigSelf.FunctionUnLockLevel[Function.NewScene]);
+        StartAway(1000, 10);
+        Put(0, 1);
+        Run("click OffLineRewardView/btnCollect", "drag cell:0 MainView/GroupRunway/Enter");
+        Run("click MainView/Anchor_BottomRight/BtnScene2", "wait 1");
+
+        Assert.Equal(2, PlayerPrefsTool.SceneID);
+        Assert.False(OffLineRewardView.isOpen);
     }
 
     [Fact]

@@ -113,19 +113,18 @@ public class HintTests : GameTest
     #region Guide
 
     [Fact]
-    public void TheRunwayClosesTheGuideStepAndStepFourTurnsInputOffUntilStepFive()
+    public void TheMergeOfStepThreeStartsStepFourWhoseRunwayDropTurnsInputOffUntilStepFive()
     {
         Start();
-        Run("click MainView/GroupBottom/BtnQuickBuy", "click MainView/GroupBottom/BtnQuickBuy");
-        Run("drag cell:0 MainView/GroupRunway/Enter");
-        Assert.Equal(0, Game.guideView.NowGuideID);
+        Run("click MainView/GroupBottom/BtnQuickBuy", "click MainView/GroupBottom/BtnQuickBuy", "drag cell:0 cell:1");
         Assert.True(Game.guideView.GetUserGuide(3).IsPlay);
+        Assert.Equal(4, Game.guideView.NowGuideID);
 
-        Game.guideView.StartGuide(4);
-        Run("drag cell:1 MainView/GroupRunway/Enter");
+        Run("click UnLockNewMergeView/btnClose", "drag cell:1 MainView/GroupRunway/Enter");
+        Assert.True(Game.guideView.GetUserGuide(4).IsPlay);
         Assert.False(Game.uicamera.enabled);
         Run("click MainView/GroupBottom/BtnQuickBuy");
-        Assert.Equal(2, Main.GetAllMergeItemList().Count);
+        Assert.Single(Main.GetAllMergeItemList());
 
         Run("wait 2");
         Assert.True(Game.uicamera.enabled);
