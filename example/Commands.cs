@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using EnumType;
 using UnityEngine;
 
@@ -25,6 +26,9 @@ public class Commands
     {
         new GameObject("GameManager").AddComponent<GameManager>();
         EngineLoop.Run(1f);
+        // The runway's drop target is in the prefab, but only a drag reaches it, and the engine
+        // stand-in makes a prefab's object only when the game's code finds it
+        GameManager.Instance.uiRoot.Find("MainView/GroupRunway/Enter");
     }
 
     /// <summary>
@@ -49,6 +53,9 @@ public class Commands
                     var values = words.Skip(2).Select(ParseValue).ToArray();
                     EventDispatcher.Instance.InvokeTrigger(words[1], values.Length > 1 ? values : values.FirstOrDefault());
                     break;
+                case "call":
+                    Call(words[1], words.Skip(2).ToArray());
+                    break;
                 case "wait":
                     EngineLoop.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                     break;
@@ -59,7 +66,7 @@ public class Commands
                     Application.Quit();
                     return false;
                 default:
-                    output.WriteLine("unknown command: " + words[0] + " (click, drag, send, wait, show, quit)");
+                    output.WriteLine("unknown command: " + words[0] + " (click, drag, send, call, wait, show, quit)");
                     break;
             }
         }
@@ -72,9 +79,29 @@ public class Commands
     }
 
     /// <summary>
+    /// Runs a public method of the open MainView, as its prefab's tweens or another screen would, with
+    /// the values parsed as send parses them; a comma list makes an array of the parameter's type
+    /// </summary>
+    private static void Call(string name, string[] words)
+    {
+        var method = typeof(MainView).GetMethods().FirstOrDefault(item => item.Name == name && item.GetParameters().Length == words.Length)
+                     ?? throw new ArgumentException($"no method {name} of MainView with {words.Length} values");
+        var values = method.GetParameters().Select((parameter, i) => parameter.ParameterType.IsArray
+            ? ToArray(parameter.ParameterType.GetElementType(), words[i].Split(',').Select(ParseValue).ToArray())
+            : ParseValue(words[i]));
+        method.Invoke(MainView(), BindingFlags.DoNotWrapExceptions, null, values.ToArray(), null);
+    }
+
+    private static Array ToArray(Type elementType, object[] values)
+    {
+        var array = Array.CreateInstance(elementType, values.Length);
+        Array.Copy(values, array, values.Length);
+        return array;
+    }
+
+    /// <summary>
     /// The object at a path from the UI root, or for "cell:N" the item in cell N (the cell when it is
-    /// empty). As the engine stand-in does, a path the missing prefab would hold is made as a blank
-    /// placeholder.
+    /// empty). Only an object that exists is found: the engine stand-in's Find would make a missing one.
     /// </summary>
     private static GameObject Locate(string path)
     {
@@ -84,7 +111,14 @@ public class Commands
             return cellItem.IsHaveMergeItem() ? cellItem.GetItem.gameObject : cellItem.gameObject;
         }
 
-        return GameManager.Instance.uiRoot.Find(path).gameObject;
+        var node = GameManager.Instance.uiRoot;
+        foreach (var name in path.Split('/'))
+        {
+            node = Enumerable.Range(0, node.childCount).Select(node.GetChild).FirstOrDefault(child => child.name == name)
+                   ?? throw new ArgumentException("nothing at " + path);
+        }
+
+        return node.gameObject;
     }
 
     /// <summary>

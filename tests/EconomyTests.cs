@@ -335,8 +335,7 @@ public class EconomyTests : GameTest
         Player.DoubleSpeedTime = 62;
         Player.FiveEarningTime = 2;
         Player.DiscountPopupTime = 2;
-        Main.OpenFiveEarningTween();
-        var shown = Run("wait 1", "show");
+        var shown = Run("call OpenFiveEarningTween", "wait 1", "show");
 
         Assert.Contains("BtnDoubleSpeed: 01:01", shown);
         Assert.Contains("lblSpeedValue: X2.00", shown);
@@ -359,23 +358,31 @@ public class EconomyTests : GameTest
 
     #region Offline earnings and the turntable reward
 
-    private void StartAway(long seconds, double scendGold)
+    /// <summary>
+    /// Starts as a returning player who quit that many seconds ago. The start reads the clock at one
+    /// second from the quit time's to the one it ends in, so it counts that many more seconds away: one
+    /// of those returned.
+    /// </summary>
+    private int[] StartAway(long seconds, double scendGold)
     {
+        var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         PlayerPrefs.SetString(PlayerPrefsTool.Player_ScendGold, scendGold.ToString());
-        PlayerPrefs.SetString(PlayerPrefsTool.Application_Quit_Time,
-            (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - seconds).ToString());
+        PlayerPrefs.SetString(PlayerPrefsTool.Application_Quit_Time, (now - seconds).ToString());
         StartReturning();
+        return Enumerable.Range(0, (int) (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - now) + 1).ToArray();
     }
 
     [Fact]
     public void ALongAbsenceOpensTheOfflineEarningsInBandsAndCollectingPaysThem()
     {
-        StartAway(3 * 3600, 10);
-        Assert.Contains("OffLineRewardView/lblGold: 90000", Run("show"));
+        var late = StartAway(3 * 3600, 10);
+        var paid = double.Parse(Find<UILabel>("OffLineRewardView/lblGold").text);
+        // 72000 for the first two hours, then 5 a second
+        Assert.Contains(late, second => paid == 90000 + 5 * second);
 
         Run("click OffLineRewardView/btnCollect");
-        Assert.Equal(90500, Player.Gold);
-        Assert.Equal(90000, Player.TotalEarnings);
+        Assert.Equal(500 + paid, Player.Gold);
+        Assert.Equal(paid, Player.TotalEarnings);
         Assert.False(OffLineRewardView.isOpen);
         Assert.True(IsShown("MainView/GroupEffect/AddCurrencyTween"));
     }
@@ -390,13 +397,14 @@ public class EconomyTests : GameTest
     [Fact]
     public void AShortAbsencePaysWithoutThePopupAndNoQuitTimePaysNothing()
     {
-        StartAway(100, 10);
-        Assert.Equal(1500, Player.Gold);
+        var late = StartAway(100, 10);
+        var gold = Player.Gold;
+        Assert.Contains(late, second => gold == 1500 + 10 * second);
         Assert.False(OffLineRewardView.isOpen);
 
         PlayerPrefs.SetString(PlayerPrefsTool.Application_Quit_Time, "");
         Start();
-        Assert.Equal(1500, Player.Gold);
+        Assert.Equal(gold, Player.Gold);
     }
 
     [Fact]

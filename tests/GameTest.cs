@@ -109,9 +109,9 @@ public abstract class GameTest : IDisposable
     /// <summary>
     /// Puts an item of that level in the cell, as quick buy does
     /// </summary>
-    protected static MergeItem Put(int index, int level)
+    protected MergeItem Put(int index, int level)
     {
-        Main.CreateGuideItem(level, index, false);
+        Run($"call CreateGuideItem {level} {index} false");
         return Cell(index).GetItem;
     }
 

@@ -145,15 +145,12 @@ public class ScreenTests : GameTest
         StartReturning();
         var stage3 = Find<TweenScale>(Treasure + "/Stage3");
         stage3.tweenGroup = 3;
-        Main.TreasureTween1();
-        Run("wait 26");
+        Run("call TreasureTween1", "wait 26");
         Assert.False(stage3.enabled);
         Run("wait 1");
         Assert.True(stage3.enabled);
 
-        Run("wait 2");
-        Main.TreasureTween1();
-        Main.TreasureTween3();
+        Run("wait 2", "call TreasureTween1", "call TreasureTween3");
         Assert.False(IsShown(Treasure));
         Assert.Equal(85, Game.TreasureRewardCD);
         Run("wait 28");
@@ -173,7 +170,7 @@ public class ScreenTests : GameTest
         Player.UnlockCellCount = 2;
         Run("send OnCellCountChange true", "wait 2");
         Assert.True(Cell(13).IsLock);
-        Main.SetLevelUpRewardItem(new[] {LevelUpRewardType.CellUnLock, (LevelUpRewardType) 2}, new[] {1, 0});
+        Run("call SetLevelUpRewardItem LevelUpRewardType.CellUnLock,LevelUpRewardType.2 1,0");
         Assert.Equal(Cell(13).transform.position - Find<Transform>("MainView/GroupLevelUpReward").position,
             Find<TweenPosition>("MainView/GroupLevelUpReward/RewardItem1").to);
         Assert.False(IsShown("MainView/GroupLevelUpReward/RewardItem2"));
@@ -191,8 +188,7 @@ public class ScreenTests : GameTest
         Assert.False(IsShown("MainView/GroupRunway/Grid/picRunWay6"));
         Assert.Contains("lblRunwayCount: 0/4", Run("show"));
 
-        Main.SetLevelUpRewardItem(new[] {(LevelUpRewardType) 2, LevelUpRewardType.RunwayUnLock}, new[] {0, 1});
-        Assert.Contains("RewardItem2/lblValue: +1", Run("show"));
+        Assert.Contains("RewardItem2/lblValue: +1", Run("call SetLevelUpRewardItem LevelUpRewardType.2,LevelUpRewardType.RunwayUnLock 0,1", "show"));
         Run("wait 1");
         Assert.True(IsShown("MainView/GroupRunway/Grid/picRunWay6"));
         Assert.Contains("lblRunwayCount: 0/5", Run("show"));
@@ -233,9 +229,9 @@ public class ScreenTests : GameTest
         Run("wait 1", "send OnGoldTweenPlay");
         Assert.True(Find<UITweener>("MainView/GroupPlayerInfo/Group_Gold").enabled);
 
-        Main.ShopVideoRewardTitle(true);
+        Run("call ShopVideoRewardTitle true");
         Assert.True(IsShown("MainView/GroupBottom/BtnShop/title/GameObject/picVideo"));
-        Main.ShopVideoRewardTitle(false);
+        Run("call ShopVideoRewardTitle false");
         Assert.False(IsShown("MainView/GroupBottom/BtnShop/title/GameObject/picVideo"));
     }
 
@@ -244,21 +240,16 @@ public class ScreenTests : GameTest
     {
         StartReturning();
         var groups = new[] {"GroupDoubleSpeedAni", "GroupFiveEarningAni", "GroupGoldenDragonEggAni"};
-        Main.OpenDoubleSpeedTween();
-        Main.OpenFiveEarningTween();
-        Main.OpenGoldenDragonTween();
+        Run("call OpenDoubleSpeedTween", "call OpenFiveEarningTween", "call OpenGoldenDragonTween");
         Assert.All(groups, group => Assert.True(IsShown($"MainView/{group}/GroupDragon")));
 
-        Main.OnDoubleFiveEarningTweenEnd();
-        Main.OnGoldenDragonTweenEnd();
+        Run("call OnDoubleFiveEarningTweenEnd", "call OnGoldenDragonTweenEnd");
         Assert.Equal(new[] {true, false, false}, groups.Select(group => IsShown($"MainView/{group}/GroupDragon")));
 
-        Main.CloseFiveEarningTween();
-        Main.CloseGoldenDragonTween();
+        Run("call CloseFiveEarningTween", "call CloseGoldenDragonTween");
         Assert.Equal(new[] {true, false, false}, groups.Select(group => IsShown("MainView/" + group)));
 
-        Main.OnDoubleSpeedDragonTweenEnd();
-        Main.CloseDoubleSpeedTween();
+        Run("call OnDoubleSpeedDragonTweenEnd", "call CloseDoubleSpeedTween");
         Assert.False(IsShown("MainView/GroupDoubleSpeedAni"));
     }
 }

@@ -46,6 +46,18 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void AClickOnAScreenThatIsNotOpenMakesNothingSoLaterClicksReachTheScreen()
+    {
+        StartReturning();
+        Assert.Contains("error: nothing at UnLockNewMergeView/btnClose", Run("click UnLockNewMergeView/btnClose"));
+        Put(0, 1);
+        Put(1, 1);
+        Run("drag cell:0 cell:1", "click UnLockNewMergeView/btnClose");
+
+        Assert.Equal("open: MainView", Run("show").Split('\n')[0]);
+    }
+
+    [Fact]
     public void AMoveIsSavedOnQuit()
     {
         StartReturning();
