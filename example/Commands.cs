@@ -87,12 +87,12 @@ public class Commands
         var method = typeof(MainView).GetMethods().FirstOrDefault(item => item.Name == name && item.GetParameters().Length == words.Length)
                      ?? throw new ArgumentException($"no method {name} of MainView with {words.Length} values");
         var values = method.GetParameters().Select((parameter, i) => parameter.ParameterType.IsArray
-            ? ToArray(parameter.ParameterType.GetElementType(), words[i].Split(',').Select(ParseValue).ToArray())
+            ? MakeArray(parameter.ParameterType.GetElementType(), words[i].Split(',').Select(ParseValue).ToArray())
             : ParseValue(words[i]));
         method.Invoke(MainView(), BindingFlags.DoNotWrapExceptions, null, values.ToArray(), null);
     }
 
-    private static Array ToArray(Type elementType, object[] values)
+    private static Array MakeArray(Type elementType, object[] values)
     {
         var array = Array.CreateInstance(elementType, values.Length);
         Array.Copy(values, array, values.Length);

@@ -166,8 +166,9 @@ public class GameManager : MonoBehaviour
     public void GoToScene(int sceneID)
     {
         PlayerPrefsTool.SceneID = sceneID;
-        PlayerPrefsTool.SaveData(PlayerPrefsTool.Leave_Scene_Time, GetTimeForScend().ToString());
-        PlayerPrefsTool.SaveData(PlayerPrefsTool.Application_Quit_Time, GetTimeForScend().ToString());
+        var now = GetTimeForScend().ToString();
+        PlayerPrefsTool.SaveData(PlayerPrefsTool.Leave_Scene_Time, now);
+        PlayerPrefsTool.SaveData(PlayerPrefsTool.Application_Quit_Time, now);
     }
 
     /// <summary>
