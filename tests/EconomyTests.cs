@@ -359,9 +359,9 @@ public class EconomyTests : GameTest
     #region Offline earnings and the turntable reward
 
     /// <summary>
-    /// Starts as a returning player who quit that many seconds ago. The start reads the clock at one
-    /// second from the quit time's to the one it ends in, so it counts that many more seconds away: one
-    /// of those returned.
+    /// Starts as a returning player who quit that many seconds ago. The start reads the clock a moment
+    /// later, so it may count a few seconds more away: the ones it may add, from 0 to the seconds the
+    /// clock turned during the start, are returned.
     /// </summary>
     private int[] StartAway(long seconds, double scendGold)
     {
