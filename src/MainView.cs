@@ -105,9 +105,7 @@ public class MainView : ViewBase
     /// </summary>
     private bool IsCanGudie()
     {
-        var open = OffLineRewardView.isOpen;
-        var open2 = RewardView.isOpen;
-        return !open && !open2 && !isInRewardGold && GameManager.Instance.guideView.NowGuideID == 0;
+        return !OffLineRewardView.isOpen && !RewardView.isOpen && !isInRewardGold && GameManager.Instance.guideView.NowGuideID == 0;
     }
 
     private void OnChangeFingerState(object obj)
@@ -506,7 +504,7 @@ public class MainView : ViewBase
         // and OnBtnUnlockCellClick keep the same limit.
         btnUnlockCell.gameObject.SetActive(SingletonSelf<PlayerInfo>.GetSingleton().UnlockCellCount < 3);
 
-        base.StartCoroutine(YildInit());
+        StartCoroutine(YildInit());
     }
 
     /// <summary>
@@ -717,7 +715,7 @@ public class MainView : ViewBase
         }
 
         CheckSceneBtn();
-        base.StartCoroutine(YieldOnOpen());
+        StartCoroutine(YieldOnOpen());
     }
 
     private IEnumerator YieldOnOpen()
@@ -798,8 +796,7 @@ public class MainView : ViewBase
     /// </summary>
     public void OnOffLineReward()
     {
-        var offLineTimeSpan = 0L;
-        var offLineReward = GetOffLineReward(out offLineTimeSpan);
+        var offLineReward = GetOffLineReward(out var offLineTimeSpan);
         if (offLineReward > 0.0)
         {
             if (offLineTimeSpan >= GameConfigSelf.OffLineRewardTime)
@@ -960,7 +957,7 @@ public class MainView : ViewBase
             // fly-in instead of here.
             if (!isLevelUp)
             {
-                base.StartCoroutine(YieldUnLock(LevelUpRewardType.CellUnLock, 1f));
+                StartCoroutine(YieldUnLock(LevelUpRewardType.CellUnLock, 1f));
             }
         }
 
@@ -991,9 +988,8 @@ public class MainView : ViewBase
         lblName.text = SingletonSelf<PlayerInfo>.GetSingleton().UserName;
         lblGold.text = ViewTools.GoldToString(SingletonSelf<PlayerInfo>.GetSingleton().Gold);
         lblDiamonds.text = SingletonSelf<PlayerInfo>.GetSingleton().Diamonds.ToString();
-        var num = SingletonSelf<PlayerInfo>.GetSingleton().NowLevelExp /
-                  (float) SingletonSelf<PlayerInfo>.GetSingleton().MaxLevelExp;
-        sliderExp.fillAmount = num;
+        sliderExp.fillAmount = SingletonSelf<PlayerInfo>.GetSingleton().NowLevelExp /
+                               (float) SingletonSelf<PlayerInfo>.GetSingleton().MaxLevelExp;
         lblLevel.text = SingletonSelf<PlayerInfo>.GetSingleton().Level.ToString();
         RefreshRunwayCount(false, false);
         CheckBtnState();
@@ -1043,9 +1039,7 @@ public class MainView : ViewBase
     private void OnExpChange(object value)
     {
         // Payload is the current level exp as a double. It is shown as a fraction of MaxLevelExp.
-        var num1 = (double) value;
-        var num2 = (float) num1 / SingletonSelf<PlayerInfo>.GetSingleton().MaxLevelExp;
-        sliderExp.fillAmount = num2;
+        sliderExp.fillAmount = (float) (double) value / SingletonSelf<PlayerInfo>.GetSingleton().MaxLevelExp;
     }
 
     /// <summary>
@@ -1053,8 +1047,7 @@ public class MainView : ViewBase
     /// </summary>
     private void OnDiamondsChange(object value)
     {
-        var num = (int) value;
-        lblDiamonds.text = num.ToString();
+        lblDiamonds.text = value.ToString();
     }
 
     /// <summary>
@@ -1175,8 +1168,7 @@ public class MainView : ViewBase
             }
         }
 
-        var items = ints;
-        List<int> intList = ViewTools.RandomList(items);
+        var intList = ViewTools.RandomList(ints);
         var index3 = Random.Range(0, intList.Count);
         return intList[index3];
     }
@@ -1251,7 +1243,6 @@ public class MainView : ViewBase
                 StartCoroutine(YieldStartGuide());
             }
 
-            var nowGuideId = GameManager.Instance.guideView.NowGuideID;
             GameManager.Instance.guideView.CloseGuide(GameManager.Instance.guideView.NowGuideID);
         }
 
@@ -1438,7 +1429,6 @@ public class MainView : ViewBase
     /// </summary>
     private void OnUnLockItemMaxLevelChange(object value)
     {
-        var level = (int) value;
         RefreshQuickBuyItem();
     }
 
@@ -1561,8 +1551,7 @@ public class MainView : ViewBase
             str1 += listCellItem[index].IsHaveMergeItem() ? "1" : "0";
             if (listCellItem[index].IsHaveMergeItem())
             {
-                var str2 = str1;
-                str1 = str2 + "," + listCellItem[index].GetItem.mergeItemData.Data.level + ",";
+                str1 += "," + listCellItem[index].GetItem.mergeItemData.Data.level + ",";
                 str1 += listCellItem[index].GetItem.IsRunState ? "1" : "0";
             }
 
@@ -1613,7 +1602,7 @@ public class MainView : ViewBase
         }
 
         //为了让runitem元素显示
-        base.StartCoroutine(YildAddRunItem(mergeItemList));
+        StartCoroutine(YildAddRunItem(mergeItemList));
     }
 
     private IEnumerator YildAddRunItem(List<MergeItem> list)
@@ -1939,12 +1928,11 @@ public class MainView : ViewBase
         PlaySoundManager.Instance.PlayAudio("double_Speed");
         groupTweenDoubleSpeedDragon.SetActive(true);
         groupTweenDoubleSpeed.SetActive(true);
-        TweenElement tweenElement = null;
         var component = groupTweenDoubleSpeed.GetComponent<UITweener>();
         component.ResetToBeginning();
         component.PlayForward();
         ViewTools.PlayTweenElement(
-            tweenElement, groupTweenDoubleSpeed.transform);
+            null, groupTweenDoubleSpeed.transform);
         groupTweenDoubleSpeedDragon.GetComponent<UITweener>().ResetToBeginning();
         groupTweenDoubleSpeedDragon.transform.localPosition = new Vector3(-750f,
             groupTweenDoubleSpeedDragon.transform.localPosition.y, 0.0f);
@@ -1999,7 +1987,7 @@ public class MainView : ViewBase
     private void OnBtnDoubleSpeedClick()
     {
         SDKManager.LogEvent("Doublespeed_click");
-        var singleton = SingletonSelf<ViewManager>.GetSingleton().OpenView<DoubleSpeedView>("DoubleSpeedView");
+        SingletonSelf<ViewManager>.GetSingleton().OpenView<DoubleSpeedView>("DoubleSpeedView");
     }
 
     #region Tips 指针
@@ -2088,7 +2076,7 @@ public class MainView : ViewBase
     /// <param name="isShow"></param>
     public void ShopVideoRewardTitle(bool isShow)
     {
-        objVideoReward.gameObject.SetActive(isShow);
+        objVideoReward.SetActive(isShow);
     }
 
     /// <summary>
@@ -2103,25 +2091,22 @@ public class MainView : ViewBase
         }
 
         groupTreasure.SetActive(isShow);
-        TweenElement tweenElement = null;
-        tweenElement = ViewTools.ResetTweenElement(tweenElement, groupTreasure.transform);
-        tweenElement = ViewTools.PlayTweenElement(tweenElement, groupTreasure.transform, EnumType.TweentriggerType._selected, 2);
+        var tweenElement = ViewTools.ResetTweenElement(null, groupTreasure.transform);
+        ViewTools.PlayTweenElement(tweenElement, groupTreasure.transform, EnumType.TweentriggerType._selected, 2);
     }
 
     public void TreasureTween1()
     {
-        TweenElement tweenElement = null;
-        tweenElement = ViewTools.PlayTweenElement(tweenElement, groupTreasure.transform, EnumType.TweentriggerType._selected, 1);
+        ViewTools.PlayTweenElement(null, groupTreasure.transform, EnumType.TweentriggerType._selected, 1);
         // Stage 3 of the box animation follows 27 s after stage 1, unless the box is tapped or
         // closed first.
-        treasureTweenCoroutine = base.StartCoroutine(YieldTreasureTween2());
+        treasureTweenCoroutine = StartCoroutine(YieldTreasureTween2());
     }
 
     public IEnumerator YieldTreasureTween2()
     {
         yield return new WaitForSeconds(27f);
-        TweenElement tweenElement = null;
-        tweenElement = ViewTools.PlayTweenElement(tweenElement, groupTreasure.transform, EnumType.TweentriggerType._selected, 3);
+        ViewTools.PlayTweenElement(null, groupTreasure.transform, EnumType.TweentriggerType._selected, 3);
     }
 
     public void TreasureTween3()
@@ -2133,7 +2118,7 @@ public class MainView : ViewBase
         // gone. The cooldown restarts at 85.
         if (treasureTweenCoroutine != null)
         {
-            base.StopCoroutine(treasureTweenCoroutine);
+            StopCoroutine(treasureTweenCoroutine);
             treasureTweenCoroutine = null;
         }
     }
@@ -2143,7 +2128,7 @@ public class MainView : ViewBase
         ShowTreasureReward(false);
         if (treasureTweenCoroutine != null)
         {
-            base.StopCoroutine(treasureTweenCoroutine);
+            StopCoroutine(treasureTweenCoroutine);
             treasureTweenCoroutine = null;
         }
         SDKManager.LogEvent("BoxTap");
@@ -2173,12 +2158,11 @@ public class MainView : ViewBase
         PlaySoundManager.Instance.PlayAudio("double_Speed");
         groupTweenFiveEarning.SetActive(true);
         groupTweenFiveEarningItem.SetActive(true);
-        TweenElement tweenElement = null;
         var component = groupTweenFiveEarning.GetComponent<UITweener>();
         component.ResetToBeginning();
         component.PlayForward();
         ViewTools.PlayTweenElement(
-            tweenElement, groupTweenFiveEarning.transform);
+            null, groupTweenFiveEarning.transform);
         groupTweenFiveEarningItem.GetComponent<UITweener>().ResetToBeginning();
         groupTweenFiveEarningItem.transform.localPosition = new Vector3(-750f,
             groupTweenFiveEarningItem.transform.localPosition.y, 0.0f);
@@ -2206,12 +2190,11 @@ public class MainView : ViewBase
         PlaySoundManager.Instance.PlayAudio("double_Speed");
         groupTweenGoldenDragonEgg.SetActive(true);
         groupTweenGoldenDragonEggItem.SetActive(true);
-        TweenElement tweenElement = null;
         var component = groupTweenGoldenDragonEgg.GetComponent<UITweener>();
         component.ResetToBeginning();
         component.PlayForward();
         ViewTools.PlayTweenElement(
-            tweenElement, groupTweenGoldenDragonEgg.transform);
+            null, groupTweenGoldenDragonEgg.transform);
         groupTweenGoldenDragonEggItem.GetComponent<UITweener>().ResetToBeginning();
         groupTweenGoldenDragonEggItem.transform.localPosition = new Vector3(-750f,
             groupTweenGoldenDragonEggItem.transform.localPosition.y, 0.0f);
@@ -2266,8 +2249,7 @@ public class MainView : ViewBase
             }
         }
 
-        var items = ints;
-        var list = ViewTools.RandomList(items);
+        var list = ViewTools.RandomList(ints);
         var index3 = Random.Range(0, list.Count);
         return list[index3];
     }
@@ -2421,14 +2403,13 @@ public class MainView : ViewBase
             var gameObject = new GameObject();
             gameObject.transform.parent = target.parent;
             gameObject.transform.localPosition = target.localPosition;
-            var parent = gameObject.transform.parent;
             gameObject.transform.parent = groupLevelUpReward.transform;
             component1.to = gameObject.transform.localPosition;
             Destroy(gameObject);
             component1.ResetToBeginning();
             component1.PlayForward();
             component2.PlayForward();
-            base.StartCoroutine(YieldUnLock(type, 1f));
+            StartCoroutine(YieldUnLock(type, 1f));
         }
         else
         {
@@ -2482,7 +2463,7 @@ public class MainView : ViewBase
 
     private void OnClickSetting()
     {
-        var singleton = SingletonSelf<ViewManager>.GetSingleton().OpenView<SettingView>("SettingView");
+        SingletonSelf<ViewManager>.GetSingleton().OpenView<SettingView>("SettingView");
     }
 
     private void OnClickBtnScene1()
@@ -2539,7 +2520,7 @@ public class MainView : ViewBase
     /// </summary>
     private void OnClickAddDiamon()
     {
-        var singleton = SingletonSelf<ViewManager>.GetSingleton().OpenView<ShopGiftView>("ShopGiftView");
+        SingletonSelf<ViewManager>.GetSingleton().OpenView<ShopGiftView>("ShopGiftView");
     }
 
     #endregion
@@ -2550,7 +2531,7 @@ public class MainView : ViewBase
         // Always stored so that a view which blocked the popup can show it later.
         ShowFunctionUnLockTweenEvent = () =>
         {
-            var singleton = SingletonSelf<ViewManager>.GetSingleton().OpenView<FunctionUnLockView>(
+            SingletonSelf<ViewManager>.GetSingleton().OpenView<FunctionUnLockView>(
                 "FunctionUnLockView", function);
         };
         // The unlock popup opens now only if neither the new-item view nor the level-up view is
@@ -2564,7 +2545,7 @@ public class MainView : ViewBase
                 !SingletonSelf<ViewManager>.GetSingleton().GetView<LevelUpView>("LevelUpView").gameObject
                     .activeSelf)
             {
-                var singleton = SingletonSelf<ViewManager>.GetSingleton().OpenView<FunctionUnLockView>(
+                SingletonSelf<ViewManager>.GetSingleton().OpenView<FunctionUnLockView>(
                     "FunctionUnLockView", function);
             }
         }
@@ -2594,8 +2575,7 @@ public class MainView : ViewBase
     {
         picFunctionUnLockIcon.spriteName = iconName;
         groupFunctionUnLock.SetActive(true);
-        TweenElement tweenElement = null;
-        ViewTools.PlayTweenElement(tweenElement, groupFunctionUnLock.transform);
+        ViewTools.PlayTweenElement(null, groupFunctionUnLock.transform);
         StartCoroutine(YildCloseFunctionUnlock());
     }
 
@@ -2676,7 +2656,7 @@ public class MainView : ViewBase
     private void OnBtnDiscountPopupClick()
     {
         SDKManager.LogEvent("Timegift_click");
-        var singleton = SingletonSelf<ViewManager>.GetSingleton().OpenView<DiscountPopupView>("DiscountPopupView");
+        SingletonSelf<ViewManager>.GetSingleton().OpenView<DiscountPopupView>("DiscountPopupView");
     }
 
     public void ShowDiscountPopup(bool isShow, bool isPlayTwn)
@@ -2710,7 +2690,7 @@ public class MainView : ViewBase
     {
         if (SingletonSelf<PlayerInfo>.GetSingleton().UnlockCellCount < 3)
         {
-            var singleton = SingletonSelf<ViewManager>.GetSingleton().OpenView<UnLockCellView>("UnLockCellView");
+            SingletonSelf<ViewManager>.GetSingleton().OpenView<UnLockCellView>("UnLockCellView");
         }
     }
 }
