@@ -157,13 +157,13 @@ public class MainView : ViewBase
         var unLockMaxItemLevel = SingletonSelf<PlayerInfo>.GetSingleton().UnLockMaxItemLevel;
         // Affordability is tested nine levels below the highest unlocked, never below level 1.
         // Example: max 12 checks level 3, and max 5 checks level 1.
-        var num1 = unLockMaxItemLevel - 9;
-        if (num1 < 1)
+        var checkLevel = unLockMaxItemLevel - 9;
+        if (checkLevel < 1)
         {
-            num1 = 1;
+            checkLevel = 1;
         }
 
-        var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(num1);
+        var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(checkLevel);
         var dataByID = ModuleManager.GetShopModule().GetDataByID(dataByLevel.Data.id);
         return SingletonSelf<PlayerInfo>.GetSingleton().Gold >= dataByID.Price(ShopUnLockType.Gold);
     }
@@ -263,8 +263,8 @@ public class MainView : ViewBase
                 IdleFuncIdleDragon,
                 IdleFuncTurnTable
             };
-            var num = Random.Range(0, actionList.Count);
-            actionList[num]();
+            var index = Random.Range(0, actionList.Count);
+            actionList[index]();
         }
         else
         {
@@ -301,8 +301,8 @@ public class MainView : ViewBase
                 IdleFuncIdleDragon,
                 IdleFuncTurnTable
             };
-            var num = Random.Range(0, actionList.Count);
-            actionList[num]();
+            var index = Random.Range(0, actionList.Count);
+            actionList[index]();
         }
     }
 
@@ -369,10 +369,10 @@ public class MainView : ViewBase
         var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(maxDragonLevel);
         // The bonus is RewardGoldGudieSec seconds of the highest unlocked item's GoldSecond.
         // Example: 30 s times 200/s gives 6000.
-        var num = GameConfigSelf.RewardGoldGudieSec * dataByLevel.GoldSecond;
-        var singleton = SingletonSelf<ViewManager>.GetSingleton()
+        var rewardGold = GameConfigSelf.RewardGoldGudieSec * dataByLevel.GoldSecond;
+        var offLineRewardView = SingletonSelf<ViewManager>.GetSingleton()
             .OpenView<OffLineRewardView>("OffLineRewardView");
-        singleton.InitMenu(num, () => isInRewardGold = false, "LUCKY BONUS");
+        offLineRewardView.InitMenu(rewardGold, () => isInRewardGold = false, "LUCKY BONUS");
         SetPicFingerState(false);
         return false;
     }
@@ -739,7 +739,7 @@ public class MainView : ViewBase
                 PlayerPrefsTool.SaveData(PlayerPrefsTool.GuideFinish, true);
             }
 
-            bool flag = false;
+            bool isPayLevelReward = false;
             for (var i = 0; i < GameManager.Instance.guideView.listGuide.Count; i++)
             {
                 if (i >= 8)
@@ -747,14 +747,14 @@ public class MainView : ViewBase
                     if (!GameManager.Instance.guideView.listGuide[i].IsPlay
                         && SingletonSelf<PlayerInfo>.GetSingleton().Level == GameConfigSelf.Player_Level_Reward)
                     {
-                        flag = true;
+                        isPayLevelReward = true;
                     }
                 }
 
                 GameManager.Instance.guideView.listGuide[i].IsPlay = true;
             }
 
-            if (flag)
+            if (isPayLevelReward)
             {
                 ViewTools.DoConsume(ItemType.Diamon, GameConfigSelf.Player_Level_Reward_Diamon);
             }
@@ -801,8 +801,8 @@ public class MainView : ViewBase
         {
             if (offLineTimeSpan >= GameConfigSelf.OffLineRewardTime)
             {
-                var singleton = SingletonSelf<ViewManager>.GetSingleton().OpenView<OffLineRewardView>("OffLineRewardView");
-                singleton.RefreshUI(offLineReward);
+                var offLineRewardView = SingletonSelf<ViewManager>.GetSingleton().OpenView<OffLineRewardView>("OffLineRewardView");
+                offLineRewardView.RefreshUI(offLineReward);
             }
             else
             {
@@ -816,13 +816,13 @@ public class MainView : ViewBase
     {
         // A pending turntable reward id is kept in prefs and applied on the next open. A value of
         // 0 or below means nothing is pending.
-        var dataForInt = PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.Player_Turntable_RewardID, 0);
-        if (dataForInt <= 0)
+        var rewardID = PlayerPrefsTool.GetDataForInt(PlayerPrefsTool.Player_Turntable_RewardID, 0);
+        if (rewardID <= 0)
         {
             return;
         }
 
-        switch (dataForInt)
+        switch (rewardID)
         {
             case 1:
                 // DoubleSpeedTime is counted in seconds, as the mm:ss display shows, so 150 adds
@@ -844,19 +844,19 @@ public class MainView : ViewBase
                 // This is multiplied by the Multiple of boosts row 2 for id 5, or row 1 for id 6.
                 var allCellMaxLevel = ViewTools.GetAllCellMaxLevel();
                 var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(allCellMaxLevel);
-                var multiple = 0;
-                switch (dataForInt)
+                var boostsID = 0;
+                switch (rewardID)
                 {
                     case 5:
-                        multiple = 2;
+                        boostsID = 2;
                         break;
                     case 6:
-                        multiple = 1;
+                        boostsID = 1;
                         break;
                 }
 
-                var num = dataByLevel.GoldSecond * ModuleManager.GetBoostsShopModule().GetDataByID(multiple).Multiple;
-                SingletonSelf<PlayerInfo>.GetSingleton().Gold += num;
+                var rewardGold = dataByLevel.GoldSecond * ModuleManager.GetBoostsShopModule().GetDataByID(boostsID).Multiple;
+                SingletonSelf<PlayerInfo>.GetSingleton().Gold += rewardGold;
                 break;
         }
 
@@ -884,13 +884,13 @@ public class MainView : ViewBase
         var unLockMaxItemLevel = SingletonSelf<PlayerInfo>.GetSingleton().UnLockMaxItemLevel;
         // Quick buy offers the level five below the highest unlocked, never below 1. Example: max
         // 9 offers level 4, and max 3 offers level 1.
-        var num = unLockMaxItemLevel - 5;
-        if (num < 1)
+        var quickBuyLevel = unLockMaxItemLevel - 5;
+        if (quickBuyLevel < 1)
         {
-            num = 1;
+            quickBuyLevel = 1;
         }
 
-        var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(num);
+        var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(quickBuyLevel);
         var dataByID = ModuleManager.GetShopModule().GetDataByID(dataByLevel.Data.id);
         ViewTools.SetBtnState(btnQuickBuy, SingletonSelf<PlayerInfo>.GetSingleton().Gold >= dataByID.Price(ShopUnLockType.Gold));
     }
@@ -1438,13 +1438,13 @@ public class MainView : ViewBase
     private void RefreshQuickBuyItem()
     {
         var unLockMaxItemLevel = SingletonSelf<PlayerInfo>.GetSingleton().UnLockMaxItemLevel;
-        var num = unLockMaxItemLevel - 5;
-        if (num < 1)
+        var quickBuyLevel = unLockMaxItemLevel - 5;
+        if (quickBuyLevel < 1)
         {
-            num = 1;
+            quickBuyLevel = 1;
         }
 
-        var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(num);
+        var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(quickBuyLevel);
         var dataByID = ModuleManager.GetShopModule().GetDataByID(dataByLevel.Data.id);
         btnQuickBuy.transform.Find("picIcon").GetComponent<UISprite>().spriteName = dataByLevel.Data.cellIconName;
         btnQuickBuy.transform.Find("lblMoney").GetComponent<UILabel>().text =
@@ -1860,8 +1860,8 @@ public class MainView : ViewBase
         // OffLineRewardTable. Each key is a cumulative number of hours, and each band pays
         // ScendGold times that pair's Value for every second it covers. offLineTimeSpan returns
         // the elapsed seconds after the cap, so the caller can decide whether to show the popup.
-        var num1 = 0.0;
-        long result = 0;
+        var offLineReward = 0.0;
+        long quitTime = 0;
         offLineTimeSpan = 0L;
         var timeForScend = GameManager.Instance.GetTimeForScend();
         // If no quit time was ever saved, the default is the current time, so elapsed time and the
@@ -1870,52 +1870,52 @@ public class MainView : ViewBase
         if (long.TryParse(
             PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Application_Quit_Time,
                 timeForScend.ToString()),
-            out result))
+            out quitTime))
         {
-            var second = timeForScend - result;
+            var second = timeForScend - quitTime;
             // Elapsed time is capped at 21600 s, which is 6 hours. Absence beyond that earns
             // nothing more.
-            var num2 = 21600;
-            if (second > num2)
+            var maxSecond = 21600;
+            if (second > maxSecond)
             {
-                second = num2;
+                second = maxSecond;
             }
 
             offLineTimeSpan = second;
-            num1 = 0.0;
-            var num3 = 0;
+            offLineReward = 0.0;
+            var lastBandEnd = 0;
             // Worked example with a table {2: 1.0, 6: 0.5}, ScendGold 10 and 3 h (10800 s) away.
             // Band 1 is 7200 s, and 7200*10*1.0 = 72000. That leaves 3600 s. Band 2 is 21600-7200
             // = 14400 s long, and 3600 is less than that, so it pays 3600*10*0.5 = 18000 and the
             // loop stops. The total is 90000.
             foreach (var pair in GameConfigSelf.OffLineRewardTable)
             {
-                var num4 = pair.Key * 60 * 60;
-                // num3 holds the running end of the previous band in seconds. Band length is this
-                // key in seconds minus that end, so the keys must be ascending hour marks. Time
+                var bandEnd = pair.Key * 60 * 60;
+                // lastBandEnd holds the running end of the previous band in seconds. Band length is
+                // this key in seconds minus that end, so the keys must be ascending hour marks. Time
                 // left after the last key earns nothing.
-                var num5 = num4 - num3;
-                num3 += num5;
-                if (second >= num5)
+                var bandLength = bandEnd - lastBandEnd;
+                lastBandEnd += bandLength;
+                if (second >= bandLength)
                 {
-                    var num6 = num5 * SingletonSelf<PlayerInfo>.GetSingleton().ScendGold * pair.Value;
+                    var bandGold = bandLength * SingletonSelf<PlayerInfo>.GetSingleton().ScendGold * pair.Value;
                     // Each band is rounded to a whole number on its own, with halves going away
                     // from zero, before it is added to the total.
-                    var num7 = Math.Round(num6, 0, MidpointRounding.AwayFromZero);
-                    num1 += num7;
-                    second -= num5;
+                    var roundedGold = Math.Round(bandGold, 0, MidpointRounding.AwayFromZero);
+                    offLineReward += roundedGold;
+                    second -= bandLength;
                 }
                 else
                 {
-                    var num6 = second * SingletonSelf<PlayerInfo>.GetSingleton().ScendGold * pair.Value;
-                    var num7 = Math.Round(num6, 0, MidpointRounding.AwayFromZero);
-                    num1 += num7;
+                    var bandGold = second * SingletonSelf<PlayerInfo>.GetSingleton().ScendGold * pair.Value;
+                    var roundedGold = Math.Round(bandGold, 0, MidpointRounding.AwayFromZero);
+                    offLineReward += roundedGold;
                     break;
                 }
             }
         }
 
-        return num1;
+        return offLineReward;
     }
 
     #region 双倍速度动画
@@ -2316,13 +2316,13 @@ public class MainView : ViewBase
             }
 
             // Example: with five-earning active and EarningAddition 1.5, the label reads "X6.5".
-            var num = 0f;
+            var earningMultiple = 0f;
             if (SingletonSelf<PlayerInfo>.GetSingleton().FiveEarningTime > 0)
             {
-                num += 5f;
+                earningMultiple += 5f;
             }
 
-            lblEarningVlaue.text = "X" + (num + SingletonSelf<PlayerInfo>.GetSingleton().EarningAddition);
+            lblEarningVlaue.text = "X" + (earningMultiple + SingletonSelf<PlayerInfo>.GetSingleton().EarningAddition);
         }
         else if (groupEarningTab.activeSelf)
         {
