@@ -436,8 +436,8 @@ public class MainView : ViewBase
         // picRunWay10, and RunwayCount must stay within 1..10 when it is used as an index.
         for (var index = 10; index >= 1; --index)
         {
-            var component = runwayGrid.Find($"picRunWay{index}").GetComponent<UISprite>();
-            listRunwayIcon.Add(component);
+            var runwayIcon = runwayGrid.Find($"picRunWay{index}").GetComponent<UISprite>();
+            listRunwayIcon.Add(runwayIcon);
         }
 
         sliderExp = transform.Find("GroupPlayerInfo/sliderExp/picSliderFg").GetComponent<UISprite>();
@@ -1059,8 +1059,8 @@ public class MainView : ViewBase
         if (nullCellItem.Count > 0)
         {
             //在空单元格 生成物品
-            var num = Random.Range(0, nullCellItem.Count);
-            CreateMergeItem(mData, nullCellItem[num], true);
+            var index = Random.Range(0, nullCellItem.Count);
+            CreateMergeItem(mData, nullCellItem[index], true);
         }
         else
         {
@@ -1142,35 +1142,35 @@ public class MainView : ViewBase
         var giftMinLevel = dataByLevel.GetGiftMinLevel;
         var giftMaxLevel = dataByLevel.GetGiftMaxLevel;
         var source = new List<DownGiftData>();
-        var num1 = 0;
-        var num2 = 0;
+        var totalWeight = 0;
+        var rowPosition = 0;
         for (var level = giftMinLevel; level <= giftMaxLevel; ++level)
         {
-            ++num2;
+            ++rowPosition;
             // Down-gift rows are read by position, counting from 1, not by level. Row 1 always
             // carries the weight of giftMinLevel, row 2 the weight of the next level, and so on.
-            var dataByLevel1 = ModuleManager.GetDownGiftModule().GetDataByLevel(num2);
-            dataByLevel1.Level = level;
-            num1 += dataByLevel1.Data.weight;
-            source.Add(dataByLevel1);
+            var giftData = ModuleManager.GetDownGiftModule().GetDataByLevel(rowPosition);
+            giftData.Level = level;
+            totalWeight += giftData.Data.weight;
+            source.Add(giftData);
         }
 
-        var ints = new List<int>();
+        var levelBag = new List<int>();
         for (var index = 0; index < source.Count; ++index)
         {
-            var num3 = source[index].Data.weight / (float) num1;
+            var weightShare = source[index].Data.weight / (float) totalWeight;
             // The cast truncates, so a level whose share is under 1% gets no entries and can never
             // be picked. At least one level needs a share of 1% or more, or the bag is empty and
             // the final read has no element.
-            for (var index2 = 0; index2 < (int) (num3 * 100.0); ++index2)
+            for (var i = 0; i < (int) (weightShare * 100.0); ++i)
             {
-                ints.Add(source[index].Level);
+                levelBag.Add(source[index].Level);
             }
         }
 
-        var intList = ViewTools.RandomList(ints);
-        var index3 = Random.Range(0, intList.Count);
-        return intList[index3];
+        var levels = ViewTools.RandomList(levelBag);
+        var levelIndex = Random.Range(0, levels.Count);
+        return levels[levelIndex];
     }
 
     #region 合成物品
@@ -1181,7 +1181,7 @@ public class MainView : ViewBase
     private MergeItem CreateMergeItem(MergeItemData data, Transform parent, bool isBox, bool isBuy, bool isGolden,
         bool isInit = false)
     {
-        var component =
+        var mergeItem =
             Instantiate(
                 ResourceManager.Load<MergeItem>(string.Format("{0}MergeItem", "Prefab/Game/UI/UIItem/")));
 
@@ -1189,10 +1189,10 @@ public class MainView : ViewBase
         // and runs for 1 s.
         if (isBox)
         {
-            component.transform.localPosition = new Vector3(0.0f, 1000f, 0.0f);
-            var tweenPosition = component.gameObject.AddComponent<TweenPosition>();
+            mergeItem.transform.localPosition = new Vector3(0.0f, 1000f, 0.0f);
+            var tweenPosition = mergeItem.gameObject.AddComponent<TweenPosition>();
             tweenPosition.from = tweenPosition.transform.position;
-            component.transform.parent = parent;
+            mergeItem.transform.parent = parent;
             tweenPosition.to = Vector3.zero;
             tweenPosition.delay = 0.5f;
             tweenPosition.animationCurve = GameManager.Instance.TweenArray[0];
@@ -1202,12 +1202,12 @@ public class MainView : ViewBase
         }
         else
         {
-            component.transform.parent = parent;
-            component.transform.localPosition = Vector3.zero;
+            mergeItem.transform.parent = parent;
+            mergeItem.transform.localPosition = Vector3.zero;
         }
 
-        component.transform.localScale = Vector3.one;
-        component.RefreshItem(data, isBox, isBuy, isGolden);
+        mergeItem.transform.localScale = Vector3.one;
+        mergeItem.RefreshItem(data, isBox, isBuy, isGolden);
         // Quest progress for a new item counts only once Quests is unlocked. Items restored from
         // save do not count.
         if (GameManager.Instance.FunctionsTable[Function.Quests].isUnLock && !isInit)
@@ -1216,7 +1216,7 @@ public class MainView : ViewBase
         }
 
         SaveCellData();
-        return component;
+        return mergeItem;
     }
 
     #endregion
@@ -1303,19 +1303,19 @@ public class MainView : ViewBase
     /// </summary>
     private void RefreshGoldSecond()
     {
-        var num1 = 0.0;
+        var goldSecond = 0.0;
         for (var index = 0; index < listMergeRunItem.Count; ++index)
         {
-            num1 += listMergeRunItem[index].mData.GoldSecond;
+            goldSecond += listMergeRunItem[index].mData.GoldSecond;
         }
 
         // Gold per second is the sum over runway items, rounded to a whole number with halves away
         // from zero. Example: 12.5 + 3 gives 16.
-        var num2 = Math.Round(num1, 0, MidpointRounding.AwayFromZero);
-        lblGoldSecond.text = string.Format("{0}/sec", ViewTools.GoldToString(num2));
+        var roundedGoldSecond = Math.Round(goldSecond, 0, MidpointRounding.AwayFromZero);
+        lblGoldSecond.text = string.Format("{0}/sec", ViewTools.GoldToString(roundedGoldSecond));
         // ScendGold is the rate that GetOffLineReward multiplies by.
-        SingletonSelf<PlayerInfo>.GetSingleton().ScendGold = num2;
-        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnScendGoldChange, ViewTools.GoldToString(num2));
+        SingletonSelf<PlayerInfo>.GetSingleton().ScendGold = roundedGoldSecond;
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnScendGoldChange, ViewTools.GoldToString(roundedGoldSecond));
     }
 
     /// <summary>
@@ -1354,8 +1354,8 @@ public class MainView : ViewBase
     /// </summary>
     private void OnPlayerLevelUp(object value)
     {
-        var num1 = (int) value;
-        lblLevel.text = num1.ToString();
+        var level = (int) value;
+        lblLevel.text = level.ToString();
         // The bar is reset to empty on level-up.
         var num2 = 0 / (float) SingletonSelf<PlayerInfo>.GetSingleton().MaxLevelExp;
         sliderExp.fillAmount = num2;
@@ -1370,7 +1370,7 @@ public class MainView : ViewBase
             return;
         }
 
-        openLevelUpViewEvent?.Invoke(num1);
+        openLevelUpViewEvent?.Invoke(level);
         // Cleared after one call, so level rewards are granted once per stored event.
         openLevelUpViewEvent = null;
     }
@@ -1406,12 +1406,12 @@ public class MainView : ViewBase
     /// </summary>
     private void OnCellCountChange(object value)
     {
-        var flag = (bool) value;
+        var isLevelUp = (bool) value;
         // The button stays while fewer than 3 extra cells are unlocked. A level-up unlock passes
         // true here, so its animation is left to the reward fly-in.
         btnUnlockCell.gameObject.SetActive(SingletonSelf<PlayerInfo>.GetSingleton().UnlockCellCount < 3);
         btnUnlockCell.transform.SetAsLastSibling();
-        OnRefreshCellInfo(true, SingletonSelf<PlayerInfo>.GetSingleton().AllCellCount, flag);
+        OnRefreshCellInfo(true, SingletonSelf<PlayerInfo>.GetSingleton().AllCellCount, isLevelUp);
         SaveCellData();
     }
 
@@ -1544,24 +1544,24 @@ public class MainView : ViewBase
         // Saved grid format is one entry per cell in list order, each ended by ';'. An empty cell
         // is "0". An occupied cell is "1,level,run", where run is 1 while the item is on the
         // runway. Example for three cells: "1,7,1;0;1,3,0;".
-        var empty = string.Empty;
+        var cellInfo = string.Empty;
         for (var index = 0; index < listCellItem.Count; index++)
         {
-            var str1 = string.Empty;
-            str1 += listCellItem[index].IsHaveMergeItem() ? "1" : "0";
+            var cell = string.Empty;
+            cell += listCellItem[index].IsHaveMergeItem() ? "1" : "0";
             if (listCellItem[index].IsHaveMergeItem())
             {
-                str1 += "," + listCellItem[index].GetItem.mergeItemData.Data.level + ",";
-                str1 += listCellItem[index].GetItem.IsRunState ? "1" : "0";
+                cell += "," + listCellItem[index].GetItem.mergeItemData.Data.level + ",";
+                cell += listCellItem[index].GetItem.IsRunState ? "1" : "0";
             }
 
             // Every cell writes an entry, locked ones included. ReadCellData relies on this,
             // because entry i always maps back to listCellItem[i].
-            str1 += ";";
-            empty += str1;
+            cell += ";";
+            cellInfo += cell;
         }
 
-        PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Cell_Info, empty);
+        PlayerPrefsTool.SaveData(PlayerPrefsTool.Player_Cell_Info, cellInfo);
     }
 
     /// <summary>
@@ -1571,30 +1571,30 @@ public class MainView : ViewBase
     {
         // Restores the grid saved by SaveCellData. The split leaves an empty last element after
         // the final ';', and that element is skipped. An empty saved string restores nothing.
-        var dataForString = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Player_Cell_Info);
-        var strArray1 = dataForString.Split(';');
+        var cellInfo = PlayerPrefsTool.GetDataForString(PlayerPrefsTool.Player_Cell_Info);
+        var cells = cellInfo.Split(';');
         var mergeItemList = new List<MergeItem>();
-        for (var index1 = 0; index1 < strArray1.Length; index1++)
+        for (var index = 0; index < cells.Length; index++)
         {
-            if (strArray1[index1] == string.Empty)
+            if (cells[index] == string.Empty)
             {
                 continue;
             }
 
-            var strArray2 = strArray1[index1].Split(',');
-            if (strArray2[0] != "1")
+            var cell = cells[index].Split(',');
+            if (cell[0] != "1")
             {
                 continue;
             }
 
-            var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(int.Parse(strArray2[1]));
+            var dataByLevel = ModuleManager.GetMergeItemModule().GetDataByLevel(int.Parse(cell[1]));
             // isInit is true here, so restored items do not count as new items for quests.
             // CreateMergeItem saves after each item, but the saved string has already been read
-            // into dataForString.
-            var mergeItem = CreateMergeItem(dataByLevel, listCellItem[index1].transform, false, false, false, true);
+            // into cellInfo.
+            var mergeItem = CreateMergeItem(dataByLevel, listCellItem[index].transform, false, false, false, true);
             // Items that were on the runway are re-sent only after the whole grid is rebuilt. This
             // happens through YildAddRunItem, with 0.1 s between items.
-            mergeItem.IsRunState = strArray2[2] == "1";
+            mergeItem.IsRunState = cell[2] == "1";
             if (mergeItem.IsRunState)
             {
                 mergeItemList.Add(mergeItem);
@@ -1660,25 +1660,25 @@ public class MainView : ViewBase
     /// </summary>
     private void OnBtnQuickBuyClick()
     {
-        // flag records whether a purchase happened. When nothing was bought, only the plain click
-        // sound plays.
-        var flag = false;
+        // isBought records whether a purchase happened. When nothing was bought, only the plain
+        // click sound plays.
+        var isBought = false;
         if (quickBuyShopData != null)
         {
-            var num = quickBuyShopData.Price(ShopUnLockType.Gold);
-            if (SingletonSelf<PlayerInfo>.GetSingleton().Gold >= num)
+            var price = quickBuyShopData.Price(ShopUnLockType.Gold);
+            if (SingletonSelf<PlayerInfo>.GetSingleton().Gold >= price)
             {
                 var nullCellItem = GetNullCellItem();
                 if (nullCellItem.Count > 0)
                 {
-                    flag = true;
+                    isBought = true;
                     PlaySoundManager.Instance.PlayAudio(
                         "buy_Dragon");
-                    SingletonSelf<PlayerInfo>.GetSingleton().Gold -= num;
+                    SingletonSelf<PlayerInfo>.GetSingleton().Gold -= price;
                     // Raising BuyCount may change the price. OnShopItemPriceChange then refreshes
                     // the button.
                     quickBuyShopData.BuyCount++;
-                    var num2 = Random.Range(0, nullCellItem.Count);
+                    var index = Random.Range(0, nullCellItem.Count);
                     // During guide steps 1 and 2 the item with id 1 goes into cell 0 and then cell
                     // 1, not a random empty cell. Those cells are expected to be empty at that
                     // point. Gold is still charged at the quick-buy price.
@@ -1699,7 +1699,7 @@ public class MainView : ViewBase
                     else
                     {
                         object[] objArray = {CreateItemType.Buy, quickBuyShopData.Data.itemID};
-                        CreateMergeItem(objArray, nullCellItem[num2]);
+                        CreateMergeItem(objArray, nullCellItem[index]);
                     }
 
                     SDKManager.LogEvent("Getdragon");
@@ -1712,7 +1712,7 @@ public class MainView : ViewBase
             }
         }
 
-        if (!flag)
+        if (!isBought)
         {
             PlaySoundManager.Instance.PlayAudio(
                 "click_Btn");
@@ -1742,29 +1742,29 @@ public class MainView : ViewBase
             var doubleSpeedTime = SingletonSelf<PlayerInfo>.GetSingleton().DoubleSpeedTime;
             // Shown as mm:ss. Example: 125 gives "02:05". From 100 minutes up, the minutes show
             // three digits.
-            var num2 = doubleSpeedTime / 60;
-            var num3 = doubleSpeedTime % 60;
-            var empty = string.Empty;
-            if (num2 < 10)
+            var minutes = doubleSpeedTime / 60;
+            var seconds = doubleSpeedTime % 60;
+            var time = string.Empty;
+            if (minutes < 10)
             {
-                empty = empty + "0" + num2;
+                time = time + "0" + minutes;
             }
             else
             {
-                empty += num2;
+                time += minutes;
             }
 
-            empty += ":";
-            if (num3 < 10)
+            time += ":";
+            if (seconds < 10)
             {
-                empty = empty + "0" + num3;
+                time = time + "0" + seconds;
             }
             else
             {
-                empty += num3;
+                time += seconds;
             }
 
-            btnDoubleSpeed.transform.GetComponentInChildren<UILabel>().text = empty;
+            btnDoubleSpeed.transform.GetComponentInChildren<UILabel>().text = time;
         }
         else
         {
@@ -1822,14 +1822,14 @@ public class MainView : ViewBase
 
         // The first icons, one per runway item, use sprite "_a". The remaining unlocked icons use
         // "_b". OnAdditionPropChange applies the same rule.
-        var index1 = 0;
+        var usedIconCount = 0;
         for (var i = 0; i < SingletonSelf<PlayerInfo>.GetSingleton().RunwayCount; ++i)
         {
-            if (index1 < listMergeRunItem.Count)
+            if (usedIconCount < listMergeRunItem.Count)
             {
                 listRunwayIcon[i].color = ViewTools.HexToColor(color);
                 listRunwayIcon[i].spriteName = "UI_Icon_20_a";
-                ++index1;
+                ++usedIconCount;
             }
             else
             {
@@ -1843,9 +1843,9 @@ public class MainView : ViewBase
             var x = lblRunwayCount.transform.localPosition.x;
             // The count label sits above the last active icon. Its y is that icon's y plus the
             // label height plus 20.
-            var num = listRunwayIcon[SingletonSelf<PlayerInfo>.GetSingleton().RunwayCount - 1].transform
+            var y = listRunwayIcon[SingletonSelf<PlayerInfo>.GetSingleton().RunwayCount - 1].transform
                 .localPosition.y + lblRunwayCount.height + 20f;
-            lblRunwayCount.transform.localPosition = new Vector3(x, num, 0.0f);
+            lblRunwayCount.transform.localPosition = new Vector3(x, y, 0.0f);
         }
 
         SaveCellData();
@@ -2228,30 +2228,30 @@ public class MainView : ViewBase
         var dragonDataMinLevel = dataByLevel.GetGoldenDragonDataMinLevel;
         var dragonDataMaxLevel = dataByLevel.GetGoldenDragonDataMaxLevel;
         var source = new List<GoldenDragonEggGiftData>();
-        var num1 = 0;
-        var num2 = 0;
+        var totalWeight = 0;
+        var rowPosition = 0;
         for (var level = dragonDataMinLevel; level <= dragonDataMaxLevel; ++level)
         {
-            ++num2;
-            var dataByLevel1 = ModuleManager.GetTreasureGiftModule().GetGoldenDragonDataByLevel(num2);
-            dataByLevel1.Level = level;
-            num1 += dataByLevel1.Data.weight;
-            source.Add(dataByLevel1);
+            ++rowPosition;
+            var giftData = ModuleManager.GetTreasureGiftModule().GetGoldenDragonDataByLevel(rowPosition);
+            giftData.Level = level;
+            totalWeight += giftData.Data.weight;
+            source.Add(giftData);
         }
 
-        var ints = new List<int>();
+        var levelBag = new List<int>();
         for (var index = 0; index < source.Count; ++index)
         {
-            var num3 = source[index].Data.weight / (float) num1;
-            for (var index2 = 0; index2 < (int) (num3 * 100.0); ++index2)
+            var weightShare = source[index].Data.weight / (float) totalWeight;
+            for (var i = 0; i < (int) (weightShare * 100.0); ++i)
             {
-                ints.Add(source[index].Level);
+                levelBag.Add(source[index].Level);
             }
         }
 
-        var list = ViewTools.RandomList(ints);
-        var index3 = Random.Range(0, list.Count);
-        return list[index3];
+        var levels = ViewTools.RandomList(levelBag);
+        var levelIndex = Random.Range(0, levels.Count);
+        return levels[levelIndex];
     }
 
     public void CheckDragonQueue()
@@ -2262,7 +2262,7 @@ public class MainView : ViewBase
         if (nullCellItem.Count > 0)
         {
             var type = DragonEggType.Normal;
-            var flag = false;
+            var isTaken = false;
             if (SingletonSelf<PlayerInfo>.GetSingleton().GoldenDragonEggQueue > 0)
             {
                 var dataByLevel =
@@ -2270,7 +2270,7 @@ public class MainView : ViewBase
                 if (dataByLevel != null)
                 {
                     SingletonSelf<PlayerInfo>.GetSingleton().GoldenDragonEggQueue--;
-                    flag = true;
+                    isTaken = true;
                     type = DragonEggType.Golden;
                 }
             }
@@ -2281,16 +2281,16 @@ public class MainView : ViewBase
                 if (dataByLevel != null)
                 {
                     SingletonSelf<PlayerInfo>.GetSingleton().DragonEggQueue--;
-                    flag = true;
+                    isTaken = true;
                     type = DragonEggType.Normal;
                 }
             }
 
-            if (flag)
+            if (isTaken)
             {
-                var num = Random.Range(0, nullCellItem.Count);
+                var index = Random.Range(0, nullCellItem.Count);
                 object[] objArray = {CreateItemType.Down, type};
-                CreateMergeItem(objArray, nullCellItem[num]);
+                CreateMergeItem(objArray, nullCellItem[index]);
             }
         }
     }
@@ -2383,10 +2383,10 @@ public class MainView : ViewBase
             rewardItemArray[index].gameObject.SetActive(true);
             rewardItemArray[index].RefreshItem(type, value);
 
-            var component1 = rewardItemArray[index].GetComponent<TweenPosition>();
-            var component2 = rewardItemArray[index].GetComponent<TweenScale>();
-            component2.ResetToBeginning();
-            component1.from = rewardItemStartPosArray[index];
+            var tweenPosition = rewardItemArray[index].GetComponent<TweenPosition>();
+            var tweenScale = rewardItemArray[index].GetComponent<TweenScale>();
+            tweenScale.ResetToBeginning();
+            tweenPosition.from = rewardItemStartPosArray[index];
             Transform target = null;
             if (type == LevelUpRewardType.CellUnLock)
             {
@@ -2400,15 +2400,15 @@ public class MainView : ViewBase
             // A temporary object takes the target's position, then is reparented under
             // groupLevelUpReward. Unity keeps its world position when parent is set, so its local
             // position becomes the target in this group's space.
-            var gameObject = new GameObject();
-            gameObject.transform.parent = target.parent;
-            gameObject.transform.localPosition = target.localPosition;
-            gameObject.transform.parent = groupLevelUpReward.transform;
-            component1.to = gameObject.transform.localPosition;
-            Destroy(gameObject);
-            component1.ResetToBeginning();
-            component1.PlayForward();
-            component2.PlayForward();
+            var targetPoint = new GameObject();
+            targetPoint.transform.parent = target.parent;
+            targetPoint.transform.localPosition = target.localPosition;
+            targetPoint.transform.parent = groupLevelUpReward.transform;
+            tweenPosition.to = targetPoint.transform.localPosition;
+            Destroy(targetPoint);
+            tweenPosition.ResetToBeginning();
+            tweenPosition.PlayForward();
+            tweenScale.PlayForward();
             StartCoroutine(YieldUnLock(type, 1f));
         }
         else
@@ -2613,15 +2613,15 @@ public class MainView : ViewBase
 
     private void OnAdditionPropChange(object value)
     {
-        var index1 = 0;
+        var usedIconCount = 0;
         var color = ModuleManager.GetAdditionPropModule().GetNowAdditionPropData(AdditionPropType.Earning).Data.Color;
         for (var i = 0; i < SingletonSelf<PlayerInfo>.GetSingleton().RunwayCount; ++i)
         {
-            if (index1 < listMergeRunItem.Count)
+            if (usedIconCount < listMergeRunItem.Count)
             {
                 listRunwayIcon[i].color = ViewTools.HexToColor(color);
                 listRunwayIcon[i].spriteName = "UI_Icon_20_a";
-                ++index1;
+                ++usedIconCount;
             }
             else
             {
@@ -2675,8 +2675,8 @@ public class MainView : ViewBase
 
     public void SpintFreeCountChange(object value)
     {
-        var num = (int) value;
-        if (num > 0)
+        var freeCount = (int) value;
+        if (freeCount > 0)
         {
             objSpinFree.SetActive(true);
         }
