@@ -1357,8 +1357,7 @@ public class MainView : ViewBase
         var level = (int) value;
         lblLevel.text = level.ToString();
         // The bar is reset to empty on level-up.
-        var num2 = 0 / (float) SingletonSelf<PlayerInfo>.GetSingleton().MaxLevelExp;
-        sliderExp.fillAmount = num2;
+        sliderExp.fillAmount = 0 / (float) SingletonSelf<PlayerInfo>.GetSingleton().MaxLevelExp;
         SetEvent();
 
         // While the new-item view is showing, the level-up view and its rewards wait in
@@ -2184,7 +2183,7 @@ public class MainView : ViewBase
         groupTweenFiveEarning.SetActive(false);
     }
 
-    #region 打开双倍时间动画
+    #region 金色巨龙蛋动画
     public void OpenGoldenDragonTween()
     {
         PlaySoundManager.Instance.PlayAudio("double_Speed");
